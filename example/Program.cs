@@ -60,7 +60,7 @@ namespace Example
         /// <summary>A form rule on 金额 (R1) and a grid rule on the grid's 金额 column (R2), run by 计算.</summary>
         public static Form SampleExpressionForm()
         {
-            Form form = new Form { Text = "ExpressionExecute", ClientSize = new Size(440, 250) };
+            Form form = new Form { Text = "ExpressionExecute", ClientSize = new Size(440, 175) };
             AddField(form, "单价", 10).Text = "12.5";
             AddField(form, "数量", 40).Text = "4";
             AddField(form, "金额", 70);
