@@ -18,10 +18,10 @@ using System.Windows.Forms;
 namespace C1.Win.C1Chart
 {
     public enum Chart2DTypeEnum { XYPlot, Bar, Pie, Area, Radar }
-    public enum BorderStyleEnum { None, Raised }
-    public enum LinePatternEnum { Solid, Dash, Dot }
-    public enum AnnotationMethodEnum { Values, ValueLabels }
-    public enum CompassEnum { South, Radar }
+    public enum BorderStyleEnum { Raised }
+    public enum LinePatternEnum { Dash, Dot }
+    public enum AnnotationMethodEnum { ValueLabels }
+    public enum CompassEnum { Radar }
 
     public class C1Chart : Control, ISupportInitialize
     {
