@@ -99,8 +99,9 @@ namespace Example
             table.Columns.Add("Key");
             table.Columns.Add("Name");
             table.Columns.Add("Select", typeof(bool));
-            for (int i = 0; i < keys.Split(',').Length; i++)
-                table.Rows.Add(keys.Split(',')[i], names.Split(',')[i], true);
+            string[] keyList = keys.Split(','), nameList = names.Split(',');
+            for (int i = 0; i < keyList.Length; i++)
+                table.Rows.Add(keyList[i], nameList[i], true);
             return table;
         }
 
