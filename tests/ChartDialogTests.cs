@@ -159,6 +159,9 @@ public class ChartDialogTests
             Assert.Equal(5, Labels(dialog).Length);
             showItems.Checked = false;
             Assert.Equal(typeLabels, Labels(dialog));
+            dialog.DataSource.Rows[1]["Value"] = System.DBNull.Value;
+            showItems.Checked = true;
+            Assert.Equal("1:返修率(0.0000)", Labels(dialog)[1]);
         }
     }
 

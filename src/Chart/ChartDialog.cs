@@ -441,6 +441,7 @@ namespace ZENLEREX.Win.Chart
 					this.StatType = lForm.StatType;
 					SetupData();
 				}
+				lForm.Dispose();
 			}
 		}
 
@@ -703,10 +704,9 @@ namespace ZENLEREX.Win.Chart
 			{
 				foreach(DataRow lrow in this.DataSource.Rows)
 				{
-					// The value is shown with four decimals, for example 3.5 becomes "(3.5000)".
-					// Convert.ToDecimal fails on a DBNull value, whereas RadarInitialize treated
-					// blanks as 0.
-					string _ItemName = lrow[this.ItemFieldName].ToString().Trim() + "(" + System.Convert.ToDecimal(lrow[this.ValueFieldName]).ToString("#0.0000") + ")";
+					// The value is shown with four decimals, for example 3.5 becomes "(3.5000)". Blank
+					// values show as 0, as RadarInitialize plots them.
+					string _ItemName = lrow[this.ItemFieldName].ToString().Trim() + "(" + (lrow[this.ValueFieldName].ToString().Trim() == string.Empty ? 0m : System.Convert.ToDecimal(lrow[this.ValueFieldName])).ToString("#0.0000") + ")";
 					cv.Add(RadarX[j],_ItemName);
 					j++;
 				}
