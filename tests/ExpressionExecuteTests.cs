@@ -76,6 +76,9 @@ public class ExpressionExecuteTests
         form = Shown();
         Run(0, "NONE;;R5", "R5|金额||'[无此项]' + 'x'");
         Assert.Equal("x", Field("金额").Text);
+        Field("数量").Text = "";
+        Run(0, "R6", "R6|金额||'[金额]' + ([数量] * 2 + 1)");
+        Assert.Equal("x1", Field("金额").Text);
     }
 
     [Fact]
@@ -93,6 +96,9 @@ public class ExpressionExecuteTests
         Assert.Equal("n1", grid[1, "结果"]);
         Run(1, "C", "C|gridInput|结果|[[名称]]");
         Assert.Null(grid[1, "结果"]);
+        grid[1, "名称"] = "O'Neil";
+        Run(1, "C", "C|gridInput|结果|[[名称]]");
+        Assert.Equal("O'Neil", grid[1, "结果"]);
     }
 
     [Fact]

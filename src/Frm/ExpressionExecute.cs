@@ -120,9 +120,10 @@ namespace ZENLEREX.Win.Frm
                 string controlN = sExpression.Substring(pos + 1, pos_1 - pos - 1);
                 string sNewValue = string.Empty;
                 Control cFindControl = CommonFunction.FindControl(cCurrentlyForm, controlN);
-                // A name with no matching control becomes an empty string in the expression.
+                // A name with no matching control becomes an empty string in the expression. An
+                // empty field outside quotes counts as 0, so the expression still evaluates.
                 if (cFindControl != null)
-                    sNewValue = cFindControl.Text;
+                    sNewValue = cFindControl.Text.Trim() == "" && sExpression.Substring(0, pos).Split('\'').Length % 2 == 1 ? "0" : cFindControl.Text;
                 sExpression = sExpression.Replace("[" + controlN + "]", sNewValue);
             }
             // The substituted text is evaluated as a DataColumn expression on a one-row table, so
@@ -172,14 +173,14 @@ namespace ZENLEREX.Win.Frm
 
                     switch (gi.Colmns[colN].DataType)
                     {
-                        // Text and dates are quoted so the expression treats them as literals. An
-                        // empty cell becomes ''.
+                        // Text and dates are quoted so the expression treats them as literals, with
+                        // each quote doubled. An empty cell becomes ''.
                         case ColumnDataType.String:
                         case ColumnDataType.DateTime:
                             if (gi[Row, colN] == null)
                                 sNewValue = "''";
                             else
-                                sNewValue = "'" + gi[Row, colN] + "'";
+                                sNewValue = "'" + gi[Row, colN].ToString().Replace("'", "''") + "'";
                             break;
 
                         case ColumnDataType.Int:
@@ -192,7 +193,7 @@ namespace ZENLEREX.Win.Frm
                             if (gi[Row, colN] == null)
                                 sNewValue = "0";
                             else
-                                sNewValue = decimal.Parse(gi[Row, colN].ToString()).ToString("#.00#");
+                                sNewValue = decimal.Parse(gi[Row, colN].ToString()).ToString("#.00##########################", System.Globalization.CultureInfo.InvariantCulture);
                             break;
 
                         case ColumnDataType.Bool:
@@ -222,7 +223,7 @@ namespace ZENLEREX.Win.Frm
                     string sNewValue = string.Empty;
                     Control cFindControl = CommonFunction.FindControl(cCurrentlyForm, sControlN);
                     if (cFindControl != null)
-                        sNewValue = cFindControl.Text;
+                        sNewValue = cFindControl.Text.Trim() == "" && sExpression.Substring(0, pos).Split('\'').Length % 2 == 1 ? "0" : cFindControl.Text;
                     sExpression = sExpression.Replace("[" + sControlN + "]", sNewValue);
                 }
 
@@ -320,7 +321,7 @@ namespace ZENLEREX.Win.Frm
                     string sNewValue = string.Empty;
                     Control cFindControl = CommonFunction.FindControl(cCurrentlyForm, sControlN);
                     if (cFindControl != null)
-                        sNewValue = cFindControl.Text;
+                        sNewValue = cFindControl.Text.Trim() == "" && sExpression.Substring(0, pos).Split('\'').Length % 2 == 1 ? "0" : cFindControl.Text;
                     sExpression = sExpression.Replace("[" + sControlN + "]", sNewValue);
                 }
 
