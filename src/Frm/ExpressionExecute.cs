@@ -120,10 +120,9 @@ namespace ZENLEREX.Win.Frm
                 string controlN = sExpression.Substring(pos + 1, pos_1 - pos - 1);
                 string sNewValue = string.Empty;
                 Control cFindControl = CommonFunction.FindControl(cCurrentlyForm, controlN);
-                // A name with no matching control becomes an empty string in the expression. An
-                // empty field outside quotes counts as 0, so the expression still evaluates.
+                // A name with no matching control becomes an empty string in the expression.
                 if (cFindControl != null)
-                    sNewValue = cFindControl.Text.Trim() == "" && sExpression.Substring(0, pos).Split('\'').Length % 2 == 1 ? "0" : cFindControl.Text;
+                    sNewValue = FieldValue(cFindControl, sExpression, pos);
                 sExpression = sExpression.Replace("[" + controlN + "]", sNewValue);
             }
             // The substituted text is evaluated as a DataColumn expression on a one-row table, so
@@ -223,7 +222,7 @@ namespace ZENLEREX.Win.Frm
                     string sNewValue = string.Empty;
                     Control cFindControl = CommonFunction.FindControl(cCurrentlyForm, sControlN);
                     if (cFindControl != null)
-                        sNewValue = cFindControl.Text.Trim() == "" && sExpression.Substring(0, pos).Split('\'').Length % 2 == 1 ? "0" : cFindControl.Text;
+                        sNewValue = FieldValue(cFindControl, sExpression, pos);
                     sExpression = sExpression.Replace("[" + sControlN + "]", sNewValue);
                 }
 
@@ -321,7 +320,7 @@ namespace ZENLEREX.Win.Frm
                     string sNewValue = string.Empty;
                     Control cFindControl = CommonFunction.FindControl(cCurrentlyForm, sControlN);
                     if (cFindControl != null)
-                        sNewValue = cFindControl.Text.Trim() == "" && sExpression.Substring(0, pos).Split('\'').Length % 2 == 1 ? "0" : cFindControl.Text;
+                        sNewValue = FieldValue(cFindControl, sExpression, pos);
                     sExpression = sExpression.Replace("[" + sControlN + "]", sNewValue);
                 }
 
@@ -361,6 +360,20 @@ namespace ZENLEREX.Win.Frm
                 // Totals are recomputed once, after every row has been updated.
                 gi.SumOperation();
             }
+        }
+
+        /// <summary>
+        /// 表单字段的值：引号外的空字段按0计，使表达式仍可计算
+        /// </summary>
+        /// <param name="cField">字段控件</param>
+        /// <param name="sExpression">表达式</param>
+        /// <param name="pos">字段在表达式中的位置</param>
+        private static string FieldValue(Control cField, string sExpression, int pos)
+        {
+            // An even number of quotes before pos leaves the field outside any text literal.
+            if (cField.Text.Trim() == "" && sExpression.Substring(0, pos).Split('\'').Length % 2 == 1)
+                return "0";
+            return cField.Text;
         }
 
         #endregion 表达式执行
