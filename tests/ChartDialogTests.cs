@@ -36,7 +36,7 @@ public class ChartDialogTests
     }
 
     [Fact]
-    public void J1_SeriesPerSelectedColumnOverSelectedRows_TypeFromCombo()
+    public void SeriesPerSelectedColumnOverSelectedRows_TypeFromCombo()
     {
         using (ChartDialog dialog = Shown(Program.SampleChart()))
         {
@@ -55,7 +55,7 @@ public class ChartDialogTests
     }
 
     [Fact]
-    public void J1_ByRow_SeriesPerSelectedRowOverSelectedColumns()
+    public void ByRow_SeriesPerSelectedRowOverSelectedColumns()
     {
         ChartDialog dialog = Program.SampleChart();
         dialog.StatType = false;
@@ -71,7 +71,7 @@ public class ChartDialogTests
     [Theory]
     [InlineData(true)]
     [InlineData(false)]
-    public void J2_ItemDialog_OkRebuildsChart_CancelChangesNothing(bool ok)
+    public void ItemDialog_OkRebuildsChart_CancelChangesNothing(bool ok)
     {
         using (ChartDialog dialog = Shown(Program.SampleChart()))
         {
@@ -107,7 +107,7 @@ public class ChartDialogTests
     }
 
     [Fact]
-    public void J3_3DButtonTogglesGroup0View()
+    public void Button3DTogglesGroup0View()
     {
         using (ChartDialog dialog = Shown(Program.SampleChart()))
         {
@@ -119,7 +119,7 @@ public class ChartDialogTests
     }
 
     [Fact]
-    public void J4_PrintWritesThePng()
+    public void PrintWritesThePng()
     {
         using (ChartDialog dialog = Shown(Program.SampleChart()))
         {
@@ -136,7 +136,7 @@ public class ChartDialogTests
     }
 
     [Fact]
-    public void J5_ExitClosesTheDialog()
+    public void ExitClosesTheDialog()
     {
         ChartDialog dialog = Shown(Program.SampleChart());
         Click(dialog, "退出");
@@ -144,7 +144,7 @@ public class ChartDialogTests
     }
 
     [Fact]
-    public void J6_Radar_PointPerRow_TypeLabels_ItemNamesToggle()
+    public void Radar_PointPerRow_TypeLabels_ItemNamesToggle()
     {
         using (ChartDialog dialog = Shown(Program.SampleRadar()))
         {

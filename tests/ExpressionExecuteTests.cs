@@ -39,7 +39,7 @@ public class ExpressionExecuteTests
     }
 
     [Fact]
-    public void J7_J8_Row0_FillsFormFieldEveryGridRowAndTotals()
+    public void Row0_FillsFormFieldEveryGridRowAndTotals()
     {
         Calculate("0");
         Assert.Equal(50m, decimal.Parse(Field("金额").Text));
@@ -50,7 +50,7 @@ public class ExpressionExecuteTests
     }
 
     [Fact]
-    public void J9_RowN_FillsThatRowAlone_ReadingFormFields()
+    public void RowN_FillsThatRowAlone_ReadingFormFields()
     {
         Calculate("2");
         Assert.Equal(80m, System.Convert.ToDecimal(Grid[2, "金额"]));
@@ -63,7 +63,7 @@ public class ExpressionExecuteTests
     [Theory]
     [InlineData("R1;R3", "51")]
     [InlineData("R3;R1", "1")]
-    public void J10_CodesRunInTheOrderGiven(string codes, string expected)
+    public void CodesRunInTheOrderGiven(string codes, string expected)
     {
         form = Shown();
         Run(0, codes, "R1|金额||[单价]*[数量]", "R3|行号||[金额]+1");
