@@ -58,10 +58,9 @@ namespace ZENLEREX.Win.Frm
         {
             // Unused below; the form and the code list alone decide what is evaluated.
             string sControlName = cCurrentlyControl.Name;
-            string sExpressionCodes = sExpressionCode;
             // Several rule codes may be chained with ';'. Each is looked up and run in the order
             // given, so a later rule can read a field that an earlier one has just filled.
-            string[] arExpressionCode = sExpressionCodes.Split(new char[]{';'});
+            string[] arExpressionCode = sExpressionCode.Split(new char[]{';'});
             int iCodeL = arExpressionCode.Length;
 
             for (int i = 0; i < iCodeL; i++)
