@@ -674,9 +674,9 @@ namespace ZENLEREX.Win.Chart
 			C1.Win.C1Chart.Axis x = area.AxisX;
 			C1.Win.C1Chart.ValueLabelsCollection cv = x.ValueLabels;			
 			int n = cv.Count;
-			// Each pass runs i-- then n-- then i++, so i stays 0 and n counts down; the loop
-			// removes the item at index 0 until all labels that existed at entry are gone.
-			for (int i=0;i<n;i--,n--,i++)
+			// i stays 0 and n counts down; the loop removes the item at index 0 until all labels
+			// that existed at entry are gone.
+			for (int i=0;i<n;n--)
 			{
 				cv.RemoveAt(i);
 			}
