@@ -18,9 +18,9 @@ namespace Example
         public static void Main()
         {
             Form main = new Form { Text = "ZENLEREX.Win", ClientSize = new Size(220, 125) };
-            AddButton(main, "(a) 统计图", 10).Click += (s, e) => SampleChart().ShowDialog();
-            AddButton(main, "(b) 雷达图", 45).Click += (s, e) => SampleRadar().ShowDialog();
-            AddButton(main, "(c) 表达式", 80).Click += (s, e) => SampleExpressionForm().ShowDialog();
+            AddButton(main, "统计图", 10).Click += (s, e) => SampleChart().ShowDialog();
+            AddButton(main, "雷达图", 45).Click += (s, e) => SampleRadar().ShowDialog();
+            AddButton(main, "表达式", 80).Click += (s, e) => SampleExpressionForm().ShowDialog();
             Application.Run(main);
         }
 
